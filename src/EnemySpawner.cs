@@ -30,7 +30,7 @@ public class EnemySpawner : MonoBehaviour {
                 if (W.GetChunk(keys[i], out Chunk C)) {
                     if (C.rendered) {
                         Vector3 spawnPos = new Vector3(Random.Range(0, ChunkInfo.size), Random.Range(0, ChunkInfo.size), Random.Range(0, ChunkInfo.size)) + keys[i];
-                        if (Vector3.Distance(spawnPos,VoxelPlayerController.current.transform.position) < distanceFromPlayer) continue;
+                        if (Vector3.Distance(spawnPos,PlayerController.current.transform.position) < distanceFromPlayer) continue;
                         VoxelPhysics.RaycastInfo noneUsed = new VoxelPhysics.RaycastInfo();
                         // Needs empty cells for feet and head above a solid cell. The enemy is
                         // placed one cell up.

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ItemNameAndQuantity {
+    public string name;
+    public int quantity;
+}

@@ -1,0 +1,21 @@
+using FastNoise;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Voxel_World_Gen
+{
+    public interface IStructure
+    {
+        void SetStructure(NamePositionCollection NPC);
+
+        IStructure Create();
+
+        void CreateUI();
+
+        string ToJson();
+
+        bool UseHere(Vector3 P, Dictionary<string, float> noiseByName, int height);
+
+        IDPosition[] GetBlockIDs(Vector3 P, FastNoiseLite noiseGen, Dictionary<string, float> noiseByName, int height);
+    }
+}
