@@ -70,12 +70,13 @@ public class ItemSlot : MonoBehaviour {
         toSwap.image.sprite = toSwap.item.image;
         //We need to do this so if items get swapped between inventory and another inventory, both get updated. IE crafting
         if (isInventory && !toSwap.isInventory) {
-            // Two entries make the logged change the new amount minus the old one.
+            // Two entries: the item that came in is added, the one that left (now in the other slot)
+            // is taken away.
             inventory.LogItem(this, quantity, false);
-            inventory.LogItem(this, -toSwap.quantity, false);
+            inventory.LogItem(toSwap, -toSwap.quantity, false);
         }
         else if (!isInventory && toSwap.isInventory) {
-            inventory.LogItem(toSwap, -quantity, false);
+            inventory.LogItem(this, -quantity, false);
             inventory.LogItem(toSwap, toSwap.quantity, false);
         }
     }
