@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -32,5 +33,20 @@ public abstract class SavesTest : System.IDisposable {
     protected static Scenes.Game SmallGame() {
         SaveSettings("{\"renderDis\":{\"x\":1,\"y\":0,\"z\":0}}");
         return Scenes.GameScene();
+    }
+
+    /// <summary>
+    /// The components of type T on the scene's active objects.
+    /// </summary>
+    protected static T[] Active<T>() {
+        return EngineLoop.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
+    }
+
+    /// <summary>
+    /// Sets the block at pos, as the player's building and digging would.
+    /// </summary>
+    protected static void SetBlock(Vector3 pos, int ID) {
+        World.current.GetChunk(pos, out Chunk chunk);
+        chunk.blocks[ChunkInfo.indexByLocalPos(pos - ChunkInfo.chunkPosByGlobalPos(pos))] = ID;
     }
 }
