@@ -72,11 +72,12 @@ public class MenuTests : SavesTest {
         // The first delay is drawn from 2 to 4 seconds: 100 to 200 steps.
         EngineLoop.Run(98);
         Assert.False(music.musicSource.isPlaying);
-        EngineLoop.Run(103);
+        int steps = 0;
+        while (!music.musicSource.isPlaying && steps++ < 105) EngineLoop.Run(1);
         Assert.True(music.musicSource.isPlaying);
         AudioClip first = music.musicSource.clip;
         Assert.DoesNotContain(first, music.musicTracks);
-        int steps = 0;
+        steps = 0;
         while (music.musicSource.clip == first && steps++ < 1000) EngineLoop.Run(1);
         Assert.NotEqual(first, music.musicSource.clip);
         Assert.Contains(first, music.musicTracks);
