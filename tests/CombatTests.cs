@@ -3,9 +3,10 @@ using UnityEngine;
 using Xunit;
 
 public class CombatTests : SavesTest {
-    readonly Scenes.Game game = SmallGame();
+    readonly Scenes.Game game;
 
     public CombatTests() {
+        game = SmallGame();
         EngineLoop.Run(1);
     }
 

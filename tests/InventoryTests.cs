@@ -4,7 +4,11 @@ using Voxel_World_Gen;
 using Xunit;
 
 public class InventoryTests : SavesTest {
-    readonly Scenes.Game game = SmallGame();
+    readonly Scenes.Game game;
+
+    public InventoryTests() {
+        game = SmallGame();
+    }
 
     ItemSlot Slot(int index) => game.inventory.content.GetChild(index).GetComponent<ItemSlot>();
 
