@@ -64,7 +64,7 @@ public class MenuTests : SavesTest {
     }
 
     [Fact]
-    public void MusicPlaysAtTheSavedVolumeAndNeverRepeatsTheTrackThatEnded() {
+    public void MusicPlaysAtTheSavedVolumeAfterADelayBeforeEachTrack() {
         SaveSettings("{\"renderDis\":{\"x\":1,\"y\":0,\"z\":0},\"musicVolume\":0.75}");
         BGMController music = Scenes.GameScene().music;
         EngineLoop.Run(1);
@@ -75,12 +75,17 @@ public class MenuTests : SavesTest {
         int steps = 0;
         while (!music.musicSource.isPlaying && steps++ < 105) EngineLoop.Run(1);
         Assert.True(music.musicSource.isPlaying);
-        AudioClip first = music.musicSource.clip;
-        Assert.DoesNotContain(first, music.musicTracks);
+        Assert.DoesNotContain(music.musicSource.clip, music.musicTracks);
         steps = 0;
-        while (music.musicSource.clip == first && steps++ < 1000) EngineLoop.Run(1);
-        Assert.NotEqual(first, music.musicSource.clip);
-        Assert.Contains(first, music.musicTracks);
+        while (music.musicSource.isPlaying && steps++ < 205) EngineLoop.Run(1);
+        // The next delay is 1 to 4 seconds, counted only while nothing plays; then the ended
+        // track is returned and the next one drawn.
+        EngineLoop.Run(49);
+        Assert.False(music.musicSource.isPlaying);
+        steps = 0;
+        while (!music.musicSource.isPlaying && steps++ < 155) EngineLoop.Run(1);
+        Assert.True(music.musicSource.isPlaying);
         Assert.Equal(2, music.musicTracks.Count);
+        Assert.DoesNotContain(music.musicSource.clip, music.musicTracks);
     }
 }
