@@ -38,14 +38,14 @@ public class CoFCraftingButton : MonoBehaviour {
         foreach (Transform child in IC.content) {
             ItemSlot slot = child.GetComponent<ItemSlot>();
             // Takes one slot per product entry in content order: an empty slot, or one holding
-            // that product with room for the whole amount. Index i is later paired with
-            // product[i].
+            // a product with room for the whole amount that no slot taken before holds.
             if (slotsChecked.Count < product.Count) {
                 if (slot.GetComponent<ItemSlot>().item == null) slotsChecked.Add(slot.GetComponent<ItemSlot>());
                 else {
                     foreach (var productEnum in product) {
                         if (slot.GetComponent<ItemSlot>().item.name == IC.itemByName[productEnum.name].item.name &&
-                            slot.GetComponent<ItemSlot>().quantity + productEnum.quantity <= IC.itemByName[productEnum.name].item.maxStack) {
+                            slot.GetComponent<ItemSlot>().quantity + productEnum.quantity <= IC.itemByName[productEnum.name].item.maxStack &&
+                            !slotsChecked.Exists(s => s.item != null && s.item.name == productEnum.name)) {
                             slotsChecked.Add(slot.GetComponent<ItemSlot>());
                         }
                     }
@@ -64,9 +64,10 @@ public class CoFCraftingButton : MonoBehaviour {
         }
         //Fill slots with produces
         for (int i = slotsChecked.Count - 1; i >= 0; i--) {
-            // Empty slots are filled; slots already holding the product are topped up.
-            if (slotsChecked[i].item == null) slotsChecked[i].Fill(IC.itemByName[product[i].name].item, product[i].quantity);
-            else if (slotsChecked[i].item.name == product[i].name) slotsChecked[i].Add(product[i].quantity);
+            // The taken slot already holding product[i] is topped up; else an empty one is filled.
+            ItemSlot slot = slotsChecked.Find(s => s.item != null && s.item.name == product[i].name) ?? slotsChecked.Find(s => s.item == null);
+            if (slot.item == null) slot.Fill(IC.itemByName[product[i].name].item, product[i].quantity);
+            else slot.Add(product[i].quantity);
         }
     }
 }

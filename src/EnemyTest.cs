@@ -48,7 +48,7 @@ public class EnemyTest : MonoBehaviour {
             System.Array.Reverse(allSlots);
             foreach (var slot in allSlots) {
                 if (slot.item != null) {
-                    if (slot.item.name == item && slot.quantity < slot.item.maxStack) {
+                    if (slot.item.name == item && slot.quantity + amount <= slot.item.maxStack) {
                         slot.Add(amount);
                         added = true;
                         break;
@@ -56,16 +56,20 @@ public class EnemyTest : MonoBehaviour {
                 }
                 else if (firstSlot == null) firstSlot = slot;
             }
-            // With no matching stack and no empty slot, nothing is given.
+            // With no arrow stack that can take the whole drop and no empty slot, nothing is given.
             if(!added && firstSlot != null) firstSlot.Fill(InventoryController.current.itemByName[item].item, amount);
-            // The enemy is disabled, not destroyed.
+            // The enemy is disabled at once and destroyed at the end of the step, so it no longer
+            // counts toward the spawner's cap.
             gameObject.SetActive(false);
+            Destroy(gameObject);
         };
         maxATKSpeed = ATKSpeed;
         // The inspector value becomes the cooldown, and starting at 0 makes the first contact hit
         // at once.
         ATKSpeed = 0;
         lookingFor = PlayerController.current.transform;
+        // Until a wander roll picks a direction, the enemy stays where it spawned.
+        destination = transform.position;
     }
     void FixedUpdate() {
         // Destroy takes effect after this frame, so the rest of this step still runs.

@@ -71,7 +71,7 @@ public class MainMenuController : MonoBehaviour
         Vector3Int renderDisUnder = PD.renderDisUnder;
         float musicVolume = PD.musicVolume;
         int seed = PD.seed;
-        new DirectoryInfo(savesPath).Delete(true);
+        if (Directory.Exists(savesPath)) new DirectoryInfo(savesPath).Delete(true);
         PlayerPrefs.DeleteAll();
         PD = new COFPlayerData();
         PD.renderDis = renderDis;

@@ -24,7 +24,7 @@ public class VoxelPhysics : MonoBehaviour {
     public static bool CheckPos(Vector3 pos, ref RaycastInfo RI) {
         if (!World.current.GetChunk(pos, out Chunk chunk)) return false;
         RI.blockPos = new Vector3(Mathf.FloorToInt(pos.x), Mathf.FloorToInt(pos.y), Mathf.FloorToInt(pos.z));
-        RI.blockID = chunk.blocks[ChunkInfo.indexByLocalPos(pos - ChunkInfo.chunkPosByGlobalPos(pos))];
+        RI.blockID = chunk.blocks[ChunkInfo.indexByLocalPos(RI.blockPos - ChunkInfo.chunkPosByGlobalPos(pos))];
         return RI.blockID != 0;
     }
     public void CalculateBounds() {

@@ -102,6 +102,7 @@ public class CombatTests : SavesTest {
     [Fact]
     public void AnEnemysHealthBarFollowsItsHealthAndItsDeathDropsArrows() {
         EnemyTest enemy = NewEnemy(new Vector3(0.5f, 10.5f, 4));
+        enemy.transform.SetParent(game.spawner.transform);
         Health health = enemy.GetComponent<Health>();
         Assert.Equal((10, "10/10"), (enemy.healthBar.value, enemy.healthText.text));
         health.Hit(new HitInfo(3, "Player"));
@@ -111,5 +112,8 @@ public class CombatTests : SavesTest {
         Assert.InRange(Slot(2).quantity, 5, 8);
         Assert.Equal(Slot(2).quantity, game.inventory.itemByName["Arrow"].quantity);
         Assert.False(enemy.gameObject.activeInHierarchy);
+        // The dead enemy no longer counts toward the spawner's cap.
+        EngineLoop.Run(1);
+        Assert.False(game.spawner.transform.Cast<Transform>().Contains(enemy.transform));
     }
 }

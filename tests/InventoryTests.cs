@@ -66,6 +66,13 @@ public class InventoryTests : SavesTest {
         Assert.Null(Slot(3).item);
         Assert.Equal(8, Slot(0).quantity);
         Assert.Equal(8, Count("Oak Plank"));
+
+        // A product held by an earlier slot than an empty one is still paired with its own slot.
+        button.product.Insert(0, new ItemNameAndQuantity { name = "Arrow", quantity = 2 });
+        Slot(3).Fill(ItemNamed("Oak Log"), 1);
+        button.Clicked();
+        Assert.Equal(("Oak Plank", 12), (Slot(0).item.name, Slot(0).quantity));
+        Assert.Equal(("Arrow", 2), (Slot(1).item.name, Slot(1).quantity));
     }
 
     [Fact]

@@ -61,6 +61,11 @@ public class MenuTests : SavesTest {
         menu.seed.text = "8";
         menu.UpdateSeed();
         Assert.False(Directory.Exists(SavesPath));
+        // A second new seed finds no Saves folder and still resets.
+        menu.resetSuggestion.SetActive(true);
+        menu.seed.text = "9";
+        menu.UpdateSeed();
+        Assert.False(menu.resetSuggestion.activeInHierarchy);
     }
 
     [Fact]

@@ -17,9 +17,10 @@ public class StartTests : SavesTest {
 
     [Fact]
     public void TheMainMenuSavesTheSettingsAndTheGameRuns() {
-        string[] lines = Start("60");
+        // Six spawn rounds, so that at least one enemy stands; the first track may have begun.
+        string[] lines = Start("300");
         Assert.True(File.Exists(SavesPath + "PlayerData.txt"));
-        Assert.Matches(@"^chunks: 75, enemies: [1-9]\d*, playing: nothing$", lines[0]);
+        Assert.Matches(@"^chunks: 75, enemies: [1-9]\d*, playing: (nothing|Track [1-3])$", lines[0]);
     }
 
     [Fact]

@@ -112,6 +112,13 @@ public class WorldTests : SavesTest {
         furnace.Destroyed(pos + Vector3.right, ref record);
         Assert.Equal(4, JsonUtility.FromJson<FurnaceData>(chunk.TIDs[1].data).fuelTimeLeft);
         Assert.Empty(game.furnaces.furnaceDataByPos);
+
+        // A point a hair below a chunk's lower edge reads the block on its own side of the edge.
+        SetBlock(new Vector3(-1, 2, 17), 1);
+        SetBlock(new Vector3(-16, 2, 18), 0);
+        VoxelPhysics.RaycastInfo RI = new VoxelPhysics.RaycastInfo();
+        Assert.True(VoxelPhysics.CheckPos(new Vector3(-1e-7f, 2.5f, 17.5f), ref RI));
+        Assert.Equal(new Vector3(-1, 2, 17), RI.blockPos);
     }
 
     [Fact]

@@ -31,47 +31,47 @@ namespace Voxel_World_Gen
             TMP_InputField BMNBU = CreateUIHelper.NumberInputField("Base Under Place Block Min Noise", blockMinBaseUnder); //block min noise base under
             BMNBU.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                blockMinBaseUnder = float.Parse(BMNBU.text);
+                if (float.TryParse(BMNBU.text, out float value)) blockMinBaseUnder = value;
             };
             TMP_InputField BMN = CreateUIHelper.NumberInputField("Place Block Min Noise", blockMin); //block min noise
             BMN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                blockMin = float.Parse(BMN.text);
+                if (float.TryParse(BMN.text, out float value)) blockMin = value;
             };
             TMP_InputField BMXN = CreateUIHelper.NumberInputField("Place Block Max Noise", blockMax); //block max noise
             BMXN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                blockMax = float.Parse(BMXN.text);
+                if (float.TryParse(BMXN.text, out float value)) blockMax = value;
             };
             TMP_InputField BIGMH = CreateUIHelper.NumberInputField("Max Height", maxHeight); //max heihgt
             BIGMH.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                maxHeight = int.Parse(BIGMH.text);
+                if (int.TryParse(BIGMH.text, out int value)) maxHeight = value;
             };
             TMP_InputField BIGNS = CreateUIHelper.NumberInputField("Noise Scale", noiseScale); //noise scale
             BIGNS.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                noiseScale = float.Parse(BIGNS.text);
+                if (float.TryParse(BIGNS.text, out float value)) noiseScale = value;
             };
             TMP_InputField BIGMN = CreateUIHelper.NumberInputField("Noise Min", noiseMin); //noise min
             BIGMN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                noiseMin = float.Parse(BIGMN.text);
+                if (float.TryParse(BIGMN.text, out float value)) noiseMin = value;
             };
             TMP_InputField LBMN = CreateUIHelper.NumberInputField("Light Biome Noise Min", lightBiomeMin); //noise min
             LBMN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                lightBiomeMin = float.Parse(LBMN.text);
+                if (float.TryParse(LBMN.text, out float value)) lightBiomeMin = value;
             };
             TMP_InputField LNS = CreateUIHelper.NumberInputField("Light Noise Scale", lightnoiseScale); //noise scale
             LNS.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                lightnoiseScale = float.Parse(LNS.text);
+                if (float.TryParse(LNS.text, out float value)) lightnoiseScale = value;
             };
             TMP_InputField LMN = CreateUIHelper.NumberInputField("Light Noise Min", lightnoiseMin); //noise min
             LMN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                lightnoiseMin = float.Parse(LMN.text);
+                if (float.TryParse(LMN.text, out float value)) lightnoiseMin = value;
             };
         }
 

@@ -22,17 +22,17 @@ namespace Voxel_World_Gen
             TMP_InputField BMN = CreateUIHelper.NumberInputField("Place Block Min Noise", blockMin); //block min noise
             BMN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                blockMin = float.Parse(BMN.text);
+                if (float.TryParse(BMN.text, out float value)) blockMin = value;
             };
             TMP_InputField DNS = CreateUIHelper.NumberInputField("Diamond Noise Scale", diamondScale); //diamond  noise scale
             DNS.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                diamondScale = float.Parse(DNS.text);
+                if (float.TryParse(DNS.text, out float value)) diamondScale = value;
             };
             TMP_InputField DMN = CreateUIHelper.NumberInputField("Diamond Noise Min", diamondMin);//diamond noise min
             DMN.transform.GetComponent<UIEvent>().editHappend += delegate
             {
-                diamondMin = float.Parse(DMN.text);
+                if (float.TryParse(DMN.text, out float value)) diamondMin = value;
             };
         }
 
