@@ -58,7 +58,7 @@ public class ItemSlot : MonoBehaviour {
     public virtual void Swap(ItemSlot toSwap) {//"this" gets items from argument
         // Both slots must hold an item, since both items are read. The argument's new item is
         // looked up by this name, so it must be a key of itemByName.
-        string ItemSlotmaxStackogSlot = item.name;
+        string ogSlotName = item.name;
         int ogSlotAmount = quantity;
         quantity = toSwap.quantity;
         quantityText.text = quantity.ToString();
@@ -66,7 +66,7 @@ public class ItemSlot : MonoBehaviour {
         image.sprite = item.image;
         toSwap.quantity = ogSlotAmount;
         toSwap.quantityText.text = toSwap.quantity.ToString();
-        toSwap.item = inventory.itemByName[ItemSlotmaxStackogSlot].item;
+        toSwap.item = inventory.itemByName[ogSlotName].item;
         toSwap.image.sprite = toSwap.item.image;
         //We need to do this so if items get swapped between inventory and another inventory, both get updated. IE crafting
         if (isInventory && !toSwap.isInventory) {
