@@ -40,13 +40,13 @@ public class CoFCraftingButton : MonoBehaviour {
             // Takes one slot per product entry in content order: an empty slot, or one holding
             // a product with room for the whole amount that no slot taken before holds.
             if (slotsChecked.Count < product.Count) {
-                if (slot.GetComponent<ItemSlot>().item == null) slotsChecked.Add(slot.GetComponent<ItemSlot>());
+                if (slot.item == null) slotsChecked.Add(slot);
                 else {
                     foreach (var productEnum in product) {
-                        if (slot.GetComponent<ItemSlot>().item.name == IC.itemByName[productEnum.name].item.name &&
-                            slot.GetComponent<ItemSlot>().quantity + productEnum.quantity <= IC.itemByName[productEnum.name].item.maxStack &&
+                        if (slot.item.name == IC.itemByName[productEnum.name].item.name &&
+                            slot.quantity + productEnum.quantity <= IC.itemByName[productEnum.name].item.maxStack &&
                             !slotsChecked.Exists(s => s.item != null && s.item.name == productEnum.name)) {
-                            slotsChecked.Add(slot.GetComponent<ItemSlot>());
+                            slotsChecked.Add(slot);
                         }
                     }
                 }
