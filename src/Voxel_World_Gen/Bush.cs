@@ -45,8 +45,6 @@ namespace Voxel_World_Gen
 
         public void CreateUI()
         {
-            _ = EditorController.current;
-
             Transform maxMN = CreateUIHelper.NoiseSlider("Max Tree Noise", minBushNoise);
             maxMN.GetComponent<UIEvent>().editHappend += t =>
             {

@@ -36,8 +36,6 @@ namespace Voxel_World_Gen
 
         public void CreateUI()
         {
-            _ = EditorController.current;
-
             Transform maxMN = CreateUIHelper.NoiseSlider("Max Tree Noise", minCactiNoise);
             maxMN.GetComponent<UIEvent>().editHappend += t =>
             {

@@ -39,8 +39,6 @@ namespace Voxel_World_Gen
 
         public void CreateUI()
         {
-            _ = EditorController.current;
-
             Transform maxMN = CreateUIHelper.NoiseSlider("Max Tree Noise", minElMagNoise);
             maxMN.GetComponent<UIEvent>().editHappend += t =>
             {

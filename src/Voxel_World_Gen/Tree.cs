@@ -52,8 +52,6 @@ namespace Voxel_World_Gen
 
         public void CreateUI()
         {
-            _ = EditorController.current;
-
             Transform maxMN = CreateUIHelper.NoiseSlider("Max Tree Noise", minTreeNoise);
             maxMN.GetComponent<UIEvent>().editHappend += t =>
             {
