@@ -23,7 +23,7 @@ namespace Voxel_World_Gen
             // must already exist in chunkByPos or the lookup throws.
             World.current.chunkByPos[ChunkInfo.chunkPosByGlobalPos(pos)].TIDs.Add(
 
-                new TypeIndexData((GetType().Name), ChunkInfo.indexByLocalPos(pos - ChunkInfo.chunkPosByGlobalPos(pos)),
+                new TypeIndexData(GetType().Name, ChunkInfo.indexByLocalPos(pos - ChunkInfo.chunkPosByGlobalPos(pos)),
                     JsonUtility.ToJson(this), this));
         }
 

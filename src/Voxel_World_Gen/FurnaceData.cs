@@ -21,7 +21,7 @@ namespace Voxel_World_Gen
         {
             World.current.chunkByPos[ChunkInfo.chunkPosByGlobalPos(pos)].TIDs.Add(
 
-                    new TypeIndexData((GetType().Name), ChunkInfo.indexByLocalPos(pos - ChunkInfo.chunkPosByGlobalPos(pos)),
+                    new TypeIndexData(GetType().Name, ChunkInfo.indexByLocalPos(pos - ChunkInfo.chunkPosByGlobalPos(pos)),
                         JsonUtility.ToJson(this), this));
 
             FurnaceController.current.AddFurnaceData(pos, this);
